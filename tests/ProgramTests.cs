@@ -42,6 +42,7 @@ namespace isAdmin
             Form form = WaitForForm(f => f is frm_checkForAdmin);
             Assert.NotNull(form);
             Assert.True(form.InvokeRequired);
+            Assert.Equal(ApartmentState.STA, form.Invoke(new Func<ApartmentState>(() => Thread.CurrentThread.GetApartmentState())));
             form.Invoke(new Action(form.Close));
         }
 
